@@ -42,4 +42,15 @@ public class GameTests
         Assert.Equal(0, Vector3.Distance(Find("Blue").transform.position, Player.position), 3);
         Assert.Null(JumpPreview.target);
     }
+
+    [Fact]
+    public void HedgehogTurnsItsBackToThePlayerAndRests()
+    {
+        Transform hedgehog = Find("Hedgehog").transform; // its back starts 90° from the player
+        Run(320);
+        Assert.InRange(Vector3.SignedAngle(-hedgehog.forward, Player.position - hedgehog.position, Vector3.up), -5, 5);
+        Vector3 rest = hedgehog.forward;
+        Run(20);
+        Assert.Equal(rest, hedgehog.forward);
+    }
 }
