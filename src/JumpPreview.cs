@@ -83,7 +83,7 @@ public class JumpPreview : MonoBehaviour
         // Starts the cast 0.5 behind the origin, away from the target.
         startingObjPos -= Vector3.Normalize(targetPos - startingObjPos) * .5f;
         Physics.SphereCast(startingObjPos, .2f, targetPos - startingObjPos, out RaycastHit hit, Vector3.Distance(startingObjPos, targetPos));
-        return hit.transform.gameObject.layer == 7;
+        return hit.transform != null && hit.transform.gameObject.layer == 7;
     } 
 
     public static void UnGlow()

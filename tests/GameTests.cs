@@ -94,6 +94,12 @@ public class GameTests
         Find("Blue").transform.position = new Vector3(2, 0, -4);
         Aim("Nest");
         Assert.Null(JumpPreview.target);
+
+        // Blue's sphere holds the start of the cast from Sphere Red, which then meets nothing: Blue is
+        // aimed, and taken over as it touches the player.
+        Find("Blue").transform.position = new Vector3(0, 0, .5f);
+        Run(1);
+        Assert.Same(Find("Blue"), Jump.startingObj);
     }
 
     [Fact]
