@@ -124,6 +124,6 @@ public static class Program
     {
         MeshRenderer renderer = o.GetComponent<MeshRenderer>();
         return $"{o.name}: {o.transform.position} {o.transform.forward}"
-            + (renderer ? $" {renderer.material.name} {renderer.material.color}" : "") + "\n";
+            + (renderer ? $" {renderer.sharedMaterial.name} {renderer.sharedMaterial.color}" : "") + "\n";
     }));
 }

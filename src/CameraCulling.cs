@@ -63,7 +63,7 @@ public class CameraCulling : MonoBehaviour
         
         // Instanced material names carry a suffix after a space, so "Rock (Instance)" loads
         // "Materials/Transparent/Rock". Names must therefore contain no spaces.
-        Material mat = Resources.Load("Materials/Transparent/" + obj.GetComponent<MeshRenderer>().material.name.Split(' ')[0]) as Material;
+        Material mat = Resources.Load("Materials/Transparent/" + obj.GetComponent<MeshRenderer>().sharedMaterial.name.Split(' ')[0]) as Material;
         if(mat != null)  obj.GetComponent<MeshRenderer>().material = mat;
         // Recorded even when no transparent material exists, so the restore is still attempted.
         transparentObjs.Add(obj);
@@ -75,7 +75,7 @@ public class CameraCulling : MonoBehaviour
         {
             // Destroyed objects compare equal to null.
             if(obj == null) continue;
-            Material mat = Resources.Load("Materials/Opaque/" + obj.GetComponent<MeshRenderer>().material.name.Split(' ')[0]) as Material;
+            Material mat = Resources.Load("Materials/Opaque/" + obj.GetComponent<MeshRenderer>().sharedMaterial.name.Split(' ')[0]) as Material;
             if(mat != null)  obj.GetComponent<MeshRenderer>().material = mat;
         }
 

@@ -23,7 +23,7 @@ public class GameTests
 
     static GameObject Find(string name) => Engine.objects.Find(o => o.name == name);
     static Transform Player => Find("Player").transform;
-    static Material MaterialOf(string name) => Find(name).GetComponent<MeshRenderer>().material;
+    static Material MaterialOf(string name) => Find(name).GetComponent<MeshRenderer>().sharedMaterial;
     static Color ColorOf(string name) => MaterialOf(name).color;
 
     static void Run(int frames) => Program.Command($"run {frames}");
@@ -184,6 +184,9 @@ public class GameTests
         Run(2);
         Assert.Same(Resources.Load("Materials/Transparent/Wall"), MaterialOf("Wall"));
         Assert.Same(Resources.Load("Materials/Opaque/SphereRed"), MaterialOf("Sphere Red"));
+        int made = Material.made;
+        Run(10);
+        Assert.Equal(made, Material.made); // swapped each step, not copied
 
         Program.Command("mouse 18 0"); // the camera swings round to the side
         Run(2);

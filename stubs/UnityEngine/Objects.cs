@@ -101,12 +101,31 @@ namespace UnityEngine
 
     public class MeshRenderer : Component
     {
-        public Material material;
+        public Material sharedMaterial;
+
+        /// <summary>This renderer's own copy of its material, made at the first read after another was set.</summary>
+        public Material material
+        {
+            get => sharedMaterial.owner == this ? sharedMaterial : sharedMaterial = new Material(sharedMaterial, this);
+            set => sharedMaterial = value;
+        }
     }
 
     public class Material : Object
     {
+        /// <summary>How many materials have been made, loaded or copied.</summary>
+        public static int made;
+        internal readonly MeshRenderer owner;
         public Color color = Color.white;
+
+        public Material() => made++;
+
+        internal Material(Material source, MeshRenderer owner) : this()
+        {
+            name = source.name + " (Instance)";
+            color = source.color;
+            this.owner = owner;
+        }
     }
 
     public class Texture2D : Object
