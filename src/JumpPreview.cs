@@ -94,12 +94,8 @@ public class JumpPreview : MonoBehaviour
     private void Glow()
     {
         Material mat = target.GetComponent<MeshRenderer>().material;
-        // Skipping an already-white material keeps the saved colour from being overwritten with
-        // white when the same target glows again.
-        if(mat.color != Color.white)
-        {
-            targetColor = mat.color;
-            mat.color = Color.white;
-        }
+        // UnGlow has just restored the last target, so the colour is saved even when it is white.
+        targetColor = mat.color;
+        mat.color = Color.white;
     }
 }
